@@ -1,0 +1,8 @@
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace Zalvotia.Ics.LedScreen.Infos;
+
+public interface ILedScreenClientNodeRepository : IRepository<LedScreenClientNode, Guid>
+{
+}
