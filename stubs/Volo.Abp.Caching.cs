@@ -22,14 +22,15 @@ public class DistributedCache<TCacheItem>(IDistributedCache cache, ICurrentTenan
 
     public async Task<TCacheItem> GetOrAddAsync(string key, Func<Task<TCacheItem>> factory)
     {
-        var bytes = await cache.GetAsync(NormalizeKey(key));
+        key = NormalizeKey(key);
+        var bytes = await cache.GetAsync(key);
         if (bytes != null)
         {
             return JsonSerializer.Deserialize<TCacheItem>(bytes);
         }
 
         var item = await factory();
-        await cache.SetAsync(NormalizeKey(key), JsonSerializer.SerializeToUtf8Bytes(item), new DistributedCacheEntryOptions());
+        await cache.SetAsync(key, JsonSerializer.SerializeToUtf8Bytes(item), new DistributedCacheEntryOptions());
         return item;
     }
 
