@@ -30,8 +30,7 @@ public class LedScreenRecordRepository : EfCoreRepository<ILedScreenDbContext, L
                 var queryable = (await GetQueryableAsync()).Where(_ => _.NodeId == nodeId);
                 // Returns null when the node has no record; if several match, which one comes back
                 // is not ordered.
-                var query = await AsyncExecuter.FirstOrDefaultAsync(queryable);
-                return query;
+                return await AsyncExecuter.FirstOrDefaultAsync(queryable);
             }
             catch (Exception ex)
             {
@@ -67,10 +66,10 @@ public class LedScreenRecordRepository : EfCoreRepository<ILedScreenDbContext, L
                 using (DataFilter.Disable<IMultiTenant>())
                 {
                     var queryable = (await GetQueryableAsync()).Where(_ => _.Node.Client.Code == deviceNo && _.Node.Code == nodeCode).IncludeDetails();
-                    var query = await AsyncExecuter.FirstOrDefaultAsync(queryable);
-                    if (query != null)
+                    var record = await AsyncExecuter.FirstOrDefaultAsync(queryable);
+                    if (record != null)
                     {
-                        return query;
+                        return record;
                     }
                     // A miss is cached as an empty record rather than null, so a later lookup
                     // returns that empty record until the key is removed.
