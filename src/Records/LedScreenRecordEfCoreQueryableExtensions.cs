@@ -16,6 +16,6 @@ public static class LedScreenRecordEfCoreQueryableExtensions
         // Loads each record's node and that node's client, so the client code used by the device
         // lookup is available on returned records.
         return queryable
-            .Include(_ => _.Node.Client);
+            .Include(x => x.Node.Client);
     }
 }

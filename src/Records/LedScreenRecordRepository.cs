@@ -27,7 +27,7 @@ public class LedScreenRecordRepository : EfCoreRepository<ILedScreenDbContext, L
         {
             try
             {
-                var queryable = (await GetQueryableAsync()).Where(_ => _.NodeId == nodeId);
+                var queryable = (await GetQueryableAsync()).Where(x => x.NodeId == nodeId);
                 // Returns null when the node has no record; if several match, which one comes back
                 // is not ordered.
                 return await AsyncExecuter.FirstOrDefaultAsync(queryable);
@@ -65,7 +65,7 @@ public class LedScreenRecordRepository : EfCoreRepository<ILedScreenDbContext, L
                 // again inside it.
                 using (DataFilter.Disable<IMultiTenant>())
                 {
-                    var queryable = (await GetQueryableAsync()).Where(_ => _.Node.Client.Code == deviceNo && _.Node.Code == nodeCode).IncludeDetails();
+                    var queryable = (await GetQueryableAsync()).Where(x => x.Node.Client.Code == deviceNo && x.Node.Code == nodeCode).IncludeDetails();
                     var record = await AsyncExecuter.FirstOrDefaultAsync(queryable);
                     if (record != null)
                     {
